@@ -1,0 +1,1 @@
+// Scripts of the viewer page; the configured reporting engine brings its own.
