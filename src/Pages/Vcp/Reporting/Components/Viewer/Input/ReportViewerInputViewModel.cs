@@ -3,8 +3,7 @@ using System;
 namespace Ixtetor.Vcp.Reporting.Web.Pages.Vcp.Reporting.Components.Viewer.Input;
 
 /// <summary>
-/// Read-only data for the input form view. The constructor argument inputViewer is stored as
-/// ReportInput.
+/// Read-only data for the input form view.
 /// </summary>
 public class ReportViewerInputViewModel
 {
@@ -18,12 +17,12 @@ public class ReportViewerInputViewModel
 
     public string ReportName { get; }
 
-    public ReportViewerInputViewModel(VcpReportInfo reportInfo, string reportName, Type? inputType, string? inputTypeName, object? inputViewer)
+    public ReportViewerInputViewModel(VcpReportInfo reportInfo, string reportName, Type? inputType, string? inputTypeName, object? reportInput)
     {
         ReportInfo = reportInfo;
         ReportName = reportName;
         InputType = inputType;
         InputTypeName = inputTypeName;
-        ReportInput = inputViewer;
+        ReportInput = reportInput;
     }
 }
